@@ -73,10 +73,12 @@ public class NOS : MonoBehaviour
 
     public void NOSBtnOnPointerDown()
     {
+        RMCBike.NOSpressed = true;
     }
 
     public void NOSBtnOnPointerUp()
     {
+        RMCBike.NOSpressed = false;
         TimeStarted = false;
     }
 

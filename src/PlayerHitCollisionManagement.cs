@@ -93,6 +93,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
         // One listener is added per collider found on each side.
         for (int i = 0; i < playerHitColliders.Length; i++)
         {
+            PlayerHitColliders hitCollider = playerHitColliders[i];
             //show and do punching action after pressing left punch buttons
 
             if (playerHitColliders[i].colliderPosition == COLLIDER_POSITION.LEFT)
@@ -100,7 +101,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
                 //kick/hit the opponent vehicle/cars after 0.2 seconds
                 leftPunchButton.onClick.AddListener(() =>
                 {
-                    playerHitColliders[1].GetComponent<PlayerHitColliders>().setHitBoolAfterTimed(0.2f);
+                    hitCollider.setHitBoolAfterTimed(0.2f);
 
                     playerBikeRiderAC.SetTrigger("isPunch");
                     Debug.Log("left button pressed ");
@@ -120,7 +121,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
 				
 
 
-					playerHitColliders[0].GetComponent<PlayerHitColliders>().setHitBoolAfterTimed(0.2f);
+					hitCollider.setHitBoolAfterTimed(0.2f);
 					Debug.Log("right button pressed ");
 
 
