@@ -310,6 +310,8 @@ namespace UnityEngine
         public Transform FindChild(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
 
         public Transform GetChild(int index) => children[index];
+
+        public int childCount => children.Count;
     }
 
     /// <summary>
