@@ -267,7 +267,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
         public Vector3 localPosition;
-        Quaternion localRotation = Quaternion.identity;
+        internal Quaternion localRotation = Quaternion.identity;
 
         public Transform parent
         {
@@ -391,7 +391,7 @@ namespace UnityEngine
             GameObject clone = new GameObject(original.name) { tag = original.tag, active = false };
             clone.transform.SetParent(parent, false);
             clone.transform.localPosition = original.transform.localPosition;
-            clone.transform.rotation = original.transform.rotation;
+            clone.transform.localRotation = original.transform.localRotation;
             foreach (Transform child in original.transform.children)
             {
                 Clone(child.gameObject, clone.transform).active = child.gameObject.activeSelf;
