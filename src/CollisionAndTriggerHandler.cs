@@ -20,7 +20,7 @@ public class CollisionAndTriggerHandler : MonoBehaviour
 
     private void OnTriggerEnter(Collider collider)
     {
-        if (isTriggerToBeCalled)
+        if (isTriggerToBeCalled && collider.gameObject.CompareTag(comparingTag))
         {
             // Disarm before running callbacks, so further enters in the next 4 seconds are ignored
             // until resetTrigger re-arms it.

@@ -20,6 +20,10 @@ public class GameController : MonoBehaviour
         // LevelCompleted passes it on as is.
         HR_PlayerHandler.OnPlayerSpawned +=getPlayerCar;
     }
+    private void OnDestroy()
+    {
+        HR_PlayerHandler.OnPlayerSpawned -= getPlayerCar;
+    }
     public void LevelCompleted()
     {
         Debug.Log("Level Completed");

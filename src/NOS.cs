@@ -79,6 +79,7 @@ public class NOS : MonoBehaviour
     public void NOSBtnOnPointerUp()
     {
         RMCBike.NOSpressed = false;
+        if (TimeStarted) TimeValue = 0;
         TimeStarted = false;
     }
 
@@ -86,8 +87,10 @@ public class NOS : MonoBehaviour
     {
         if (flag)
         {
-            // TimeValue is shared by drain and refill and is zeroed only when the gauge hits empty
-            // or full.
+            // TimeValue is shared by drain and refill and is zeroed at each switch between them
+            // and when the gauge hits empty or full.
+            if (!TimeStarted) TimeValue = 0;
+            TimeStarted = true;
             TimeValue += Time.deltaTime;
             Debug.Log("what is valeu ... " + value);
             // Drains from the level the last refill reached; from full it empties after 5 seconds
@@ -106,6 +109,8 @@ public class NOS : MonoBehaviour
     {
         if (flag)
         {
+            if (TimeStarted) TimeValue = 0;
+            TimeStarted = false;
             TimeValue += Time.deltaTime;
             // Refills from wherever the drain stopped; reaches full after 20 seconds of
             // accumulated time (0.05 × 20 = 1).

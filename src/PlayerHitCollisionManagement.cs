@@ -77,6 +77,11 @@ public class PlayerHitCollisionManagement : MonoBehaviour
 		HR_PlayerHandler.OnPlayerSpawned += setHitButtonListeners;
 	}
 
+	private void OnDestroy()
+	{
+		HR_PlayerHandler.OnPlayerSpawned -= setHitButtonListeners;
+	}
+
     //setting up the button listeners for punching and kick from here
     void setHitButtonListeners(HR_PlayerHandler player)
     {
@@ -146,6 +151,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
 				trafficCarInfo.power = 0;
 				trafficCarInfo.isDestroyed = true;
 				SoundManager.Instance.manageDestructionSound(true);
+				StartCoroutine(showCarDestroyedVersion(trafficCar.transform.position, trafficCar, trafficCarInfo, destroyedVersionAppearingTime));
 			}
 		}
 		else
@@ -175,6 +181,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
 				opponentCarInfo.isDestroyed = true;
                 Debug.Log("ColliderPosition: " + colliderPosition);
                 SoundManager.Instance.manageDestructionSound(true);
+                StartCoroutine(showCarDestroyedVersion(opponentCar.transform.position, opponentCar, opponentCarInfo, destroyedVersionAppearingTime));
 			}
 			else
 			{

@@ -90,8 +90,10 @@ public class RMCNosController : MonoBehaviour {
         if (flag == true)
         {
 
-            // Drain and refill share TimeValue, which resets only at empty or full, so switching
-            // midway carries the elapsed time over.
+            // Drain and refill share TimeValue, which restarts at each switch between them, so each
+            // runs on from the level the other stopped at.
+            if (!TimeStarted) TimeValue = 0;
+            TimeStarted = true;
             TimeValue += Time.deltaTime;
             // The Lerp time clamps at 1, so a full gauge empties in 5 s of held nitro (0.2 × 5 =
             // 1).
@@ -109,6 +111,8 @@ public class RMCNosController : MonoBehaviour {
     {
         if (flag == true)
         {
+            if (TimeStarted) TimeValue = 0;
+            TimeStarted = false;
             TimeValue += Time.deltaTime;
             // Refill uses 0.05, so it takes 20 s from the last drained level back to full.
             value = Mathf.Lerp(CurrentValue, maxValue,0.05f*TimeValue);

@@ -447,6 +447,10 @@ namespace UnityEngine
             objects.Remove(gameObject);
             foreach (Component component in gameObject.components)
             {
+                if (component is MonoBehaviour behaviour && behaviour.awoken && !behaviour.destroyed)
+                {
+                    behaviour.Call("OnDestroy");
+                }
                 component.destroyed = true;
                 components.Remove(component);
             }

@@ -74,6 +74,11 @@ public class NosTests : SceneTest
         Assert.Equal(1500, bike.EngineTorque);
         Assert.Equal(220, bike.maxSpeed);
 
+        float released = gauge.fillAmount;
+        nos.NOSBtnOnPointerDown();
+        Run(1f / 60);
+        Assert.InRange(gauge.fillAmount, released - 0.01f, released);
+
         bike.canControl = false;
         Run(0.1f);
         Assert.False(button.interactable);

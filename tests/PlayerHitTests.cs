@@ -72,4 +72,29 @@ public class PlayerHitTests : SceneTest
         Assert.NotNull(GameObject.Find("Wreck(Clone)"));
         Assert.Equal(0.001f, Time.timeScale);
     }
+
+    [Fact]
+    public void LethalFirstHitsHideTheCarsAndShowTheirWrecks()
+    {
+        Bike();
+        playerHits.destroyedVersionAppearingTime = 1;
+        OpponentCar opponent = Opponent(1);
+        HR_TrafficCar traffic = Make("Traffic Car", "TrafficCars").AddComponent<HR_TrafficCar>();
+        traffic.power = 1;
+        traffic.carDestoyedVersion = Prefab("Traffic Wreck");
+
+        playerHits.rightKickButton.onClick.Invoke();
+        playerHits.leftPunchButton.onClick.Invoke();
+        Run(0.3f);
+        right.gameObject.SendMessage("OnTriggerStay", traffic.gameObject.AddComponent<Collider>());
+        left.gameObject.SendMessage("OnTriggerStay", opponent.GetComponent<Collider>());
+        Assert.Equal("1", playerHits.enemiesKilledText.text);
+
+        Run(1.1f);
+        Assert.False(traffic.gameObject.activeSelf);
+        Assert.False(opponent.gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("Traffic Wreck(Clone)"));
+        Assert.NotNull(GameObject.Find("Wreck(Clone)"));
+        Assert.Equal(0.001f, Time.timeScale);
+    }
 }

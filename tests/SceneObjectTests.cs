@@ -64,7 +64,7 @@ public class SceneObjectTests : SceneTest
 
         CollisionAndTriggerHandler trigger = Make("Near Car Trigger").AddComponent<CollisionAndTriggerHandler>();
         trigger.isTriggerToBeCalled = true;
-        trigger.gameObject.SendMessage("OnTriggerEnter", car.AddComponent<Collider>());
+        trigger.gameObject.SendMessage("OnTriggerEnter", Make("Player Car", "PlayerCar").AddComponent<Collider>());
         Run(1);
         Assert.Equal(helicopter.reachedNearOpponentCarSpeed, helicopter.currentSpeed);
         Assert.InRange((target - helicopter.transform.position).magnitude, 0, 0.01f * slowGap);
@@ -77,15 +77,17 @@ public class SceneObjectTests : SceneTest
     }
 
     [Fact]
-    public void TriggerCallsBackOnceAndRearmsAfterFourSeconds()
+    public void TriggerCallsBackOnceForTheComparedTagAndRearmsAfterFourSeconds()
     {
         Make("Helicopter").AddComponent<HeliCopterFollow>();
         CollisionAndTriggerHandler handler = Make("Trigger").AddComponent<CollisionAndTriggerHandler>();
         handler.isTriggerToBeCalled = true;
         int calls = 0;
         handler.triggerCallBack.AddListener(() => calls++);
-        Collider player = Make("Player").AddComponent<Collider>();
+        Collider player = Make("Player Car", "PlayerCar").AddComponent<Collider>();
 
+        handler.gameObject.SendMessage("OnTriggerEnter", Make("Traffic Car", "TrafficCars").AddComponent<Collider>());
+        Assert.Equal(0, calls);
         handler.gameObject.SendMessage("OnTriggerEnter", player);
         handler.gameObject.SendMessage("OnTriggerEnter", player);
         Assert.Equal(1, calls);
