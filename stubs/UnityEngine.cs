@@ -447,7 +447,7 @@ namespace UnityEngine
             objects.Remove(gameObject);
             foreach (Component component in gameObject.components)
             {
-                if (component is MonoBehaviour behaviour && behaviour.awoken && !behaviour.destroyed)
+                if (component is MonoBehaviour behaviour && behaviour.awoken)
                 {
                     behaviour.Call("OnDestroy");
                 }
@@ -460,7 +460,7 @@ namespace UnityEngine
         // A scene load: every object of the old scene goes, with its pending calls.
         internal static void Unload()
         {
-            objects.ToList().ForEach(Forget);
+            objects.Where(o => o.transform.parent == null).ToList().ForEach(Forget);
             invokes.Clear();
             coroutines.Clear();
             destroys.Clear();
