@@ -72,7 +72,7 @@ public class BulletCollisionManagement : MonoBehaviour
 
                 // Parented to the car so the effect follows it. It is removed after
                 // particlesDisappearingTime.
-                GameObject destructionParticles = Instantiate(destructionParticlesPrefab, pointPosition, Quaternion.identity, trafficCar.transform) as GameObject;
+                GameObject destructionParticles = Instantiate(destructionParticlesPrefab, pointPosition, Quaternion.identity, trafficCar.transform);
                 Destroy(destructionParticles, particlesDisappearingTime);
                 SoundManager.Instance.manageDestructionSound(true);
 
@@ -104,7 +104,7 @@ public class BulletCollisionManagement : MonoBehaviour
                 opponentCarComponent.power = 0;
                 opponentCarComponent.isDestroyed = true;
 
-                GameObject destructionParticles = Instantiate(destructionParticlesPrefab, pointPosition, Quaternion.identity, opponentCar.transform) as GameObject;
+                GameObject destructionParticles = Instantiate(destructionParticlesPrefab, pointPosition, Quaternion.identity, opponentCar.transform);
                 Destroy(destructionParticles, particlesDisappearingTime);
                 SoundManager.Instance.manageDestructionSound(true);
 
@@ -162,7 +162,7 @@ public class BulletCollisionManagement : MonoBehaviour
     void showDestroyedVersion(GameObject originalCar, GameObject carDestoyedVersion)
     {
         originalCar.SetActive(false);
-        GameObject updatedCarVersion = Instantiate(carDestoyedVersion, originalCar.transform.position, Quaternion.identity) as GameObject;
+        GameObject updatedCarVersion = Instantiate(carDestoyedVersion, originalCar.transform.position, Quaternion.identity);
         // The wreck always gets a 30° yaw, whatever the original car's heading was.
         updatedCarVersion.transform.eulerAngles = new Vector3(0, 30, 0);
         updatedCarVersion.SetActive(true);
@@ -171,7 +171,7 @@ public class BulletCollisionManagement : MonoBehaviour
 
     void instantiateGameObjects(GameObject objectsToInstantiate, Vector3 pos, Quaternion rot, Transform newParent, float destroyTime = -1)
     {
-        GameObject instantiatedGameObject = Instantiate(objectsToInstantiate, pos, rot, newParent) as GameObject;
+        GameObject instantiatedGameObject = Instantiate(objectsToInstantiate, pos, rot, newParent);
         instantiatedGameObject.SetActive(true);
         // -1 means keep the object. Any other value schedules its destruction.
         if (destroyTime != -1)

@@ -64,7 +64,7 @@ public class BulletsPooling : MonoBehaviour
         for (int i = 0; i < bulletSpawnpointObjects.Length; i++)
         {
             bulletSpawnPoints[i] = bulletSpawnpointObjects[i].transform;
-            bulletShellObjects[i] = Instantiate(bulletShellParticlesPrefab, Vector3.zero, Quaternion.identity, bulletSpawnPoints[i]) as GameObject;
+            bulletShellObjects[i] = Instantiate(bulletShellParticlesPrefab, Vector3.zero, Quaternion.identity, bulletSpawnPoints[i]);
             bulletShellObjects[i].transform.localPosition = Vector3.zero;
             bulletShellObjects[i].SetActive(false);
         }
@@ -75,7 +75,7 @@ public class BulletsPooling : MonoBehaviour
         bulletsRigidBody = new Rigidbody[bulletPoolSize * numberOfSpawnPoints];
         for (int counter = 0; counter < bulletPoolSize * numberOfSpawnPoints; counter++)
         {
-            bullets[counter] = Instantiate(bulletPrefab, Vector3.zero, Quaternion.identity, bulletParent) as GameObject;
+            bullets[counter] = Instantiate(bulletPrefab, Vector3.zero, Quaternion.identity, bulletParent);
             bulletsRigidBody[counter] = bullets[counter].GetComponent<Rigidbody>();
             bullets[counter].SetActive(false);
         }
@@ -105,8 +105,7 @@ public class BulletsPooling : MonoBehaviour
 
                 SoundManager.Instance.manageBulletSound(true);
                 // Every bullet gets the same fixed rotation, whatever the mount's orientation.
-                Vector3 tmp = new Vector3(90, 90, 90);
-                bullets[currentbullet].transform.eulerAngles = tmp;
+                bullets[currentbullet].transform.eulerAngles = new Vector3(90, 90, 90);
                 bullets[currentbullet].SetActive(true);
 
                 // Sets this velocity on every active bullet, including ones already in flight,

@@ -277,7 +277,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
 	void instantiateGameObjects(GameObject objectsToInstantiate, Vector3 pos, Quaternion rot, Transform newParent, float destroyTime = -1)
 	{
 		GameObject instantiatedObject = Instantiate(objectsToInstantiate,
-			pos, rot, newParent) as GameObject;
+			pos, rot, newParent);
 		instantiatedObject.SetActive(true);
 		// -1 means the object is kept for good.
 		if (destroyTime != -1)
