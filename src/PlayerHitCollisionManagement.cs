@@ -303,23 +303,23 @@ public class PlayerHitCollisionManagement : MonoBehaviour
         Debug.LogError("number of enemies killed " + numberOfEnemiesKilled);
     }
 
-    void decreaseOpponentPower(OpponentCar hr_trafficCar, float bulletPower)
+    void decreaseOpponentPower(OpponentCar opponentCarInfo, float bulletPower)
     {
-        hr_trafficCar.power -= bulletPower;
-        if (!hr_trafficCar.isDestroyed && hr_trafficCar.power <= 0)
+        opponentCarInfo.power -= bulletPower;
+        if (!opponentCarInfo.isDestroyed && opponentCarInfo.power <= 0)
         {
 
             numberOfEnemiesKilled++;
             enemiesKilledText.text = numberOfEnemiesKilled.ToString();
 
-            hr_trafficCar.power = 0;
-            hr_trafficCar.isDestroyed = true;
+            opponentCarInfo.power = 0;
+            opponentCarInfo.isDestroyed = true;
             // Hidden at once; the wreck follows destroyedVersionAppearingTime seconds later.
-            hr_trafficCar.gameObject.SetActive(false);
+            opponentCarInfo.gameObject.SetActive(false);
             Debug.LogError("in collision with enemy: ");
             SoundManager.Instance.manageDestructionSound(true);
-            StartCoroutine(showCarDestroyedVersion(hr_trafficCar.gameObject.transform.position
-            , hr_trafficCar.gameObject, hr_trafficCar, destroyedVersionAppearingTime));
+            StartCoroutine(showCarDestroyedVersion(opponentCarInfo.gameObject.transform.position
+            , opponentCarInfo.gameObject, opponentCarInfo, destroyedVersionAppearingTime));
         }
     }
 
