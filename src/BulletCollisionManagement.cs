@@ -117,7 +117,7 @@ public class BulletCollisionManagement : MonoBehaviour
                 if (isOpponentCarChangeLaneAfterHit)
                 {
                     Debug.Log("changing line ");
-                    opponentCarComponent.ChangeLines();
+                    opponentCarComponent.ChangeLane();
                 }
             }
         }

@@ -15,7 +15,7 @@ public class OpponentCar : MonoBehaviour
     int currentLane;
 
     // Moves the car sideways to the next lane, back to the first after the last.
-    public void ChangeLines()
+    public void ChangeLane()
     {
         currentLane = (currentLane + 1) % lanesXPositions.Length;
         Vector3 position = transform.position;

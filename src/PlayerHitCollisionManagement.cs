@@ -213,7 +213,7 @@ public class PlayerHitCollisionManagement : MonoBehaviour
                 if(isOpponentCarChangeLaneAfterHit){
 
                     Debug.Log("changing line ");
-                    opponentCarInfo.ChangeLines();
+                    opponentCarInfo.ChangeLane();
                 }
             }
         }
